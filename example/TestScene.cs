@@ -92,17 +92,22 @@ public static class TestScene
         return container;
     }
 
-    /// <summary>What the volcano spits out: its controller enters "Destroy", the body turns dynamic and it
-    /// falls from the crater into Destroy.</summary>
+    /// <summary>What the volcano throws out of its crater: it falls into Destroy.</summary>
     static GameObject Cuspido(string name)
     {
         GameObject g = Box(New(name, 0, 0, "Cuspido"), 0.4f, 0.4f);
         g.AddComponent<PersonagemCuspido>();
-        Rigidbody2D body = g.AddComponent<Rigidbody2D>();
-        body.gravityScale = 0.3f;
-        body.isKinematic = true;
-        Animate(g, "Destroy").runtimeAnimatorController.behaviours.Add(new SacrificioCuspidoBehavior());
+        g.AddComponent<Rigidbody2D>().gravityScale = 0.3f;
         return Engine.Prefab(g);
+    }
+
+    /// <summary>A spat-out member: kinematic until its controller enters "Destroy".</summary>
+    static GameObject Recusado(string name)
+    {
+        GameObject g = Cuspido(name);
+        g.GetComponent<Rigidbody2D>().isKinematic = true;
+        Animate(g, "Destroy").runtimeAnimatorController.behaviours.Add(new SacrificioCuspidoBehavior());
+        return g;
     }
 
     static void Build()
@@ -126,8 +131,9 @@ public static class TestScene
         }
         vulcao.AddComponent<SpriteRenderer>().sprite = expressoes[4];
         vulcao.AddComponent<ExpressionController>().Expressions = expressoes;
-        vm.TriboEsquerdaCuspido = Cuspido("TriboEsquerdaCuspido");
-        vm.TriboDireitaCuspido = Cuspido("TriboDireitaCuspido");
+        vm.TriboEsquerdaCuspido = Recusado("TriboEsquerdaCuspido");
+        vm.TriboDireitaCuspido = Recusado("TriboDireitaCuspido");
+        vm.Destrocos = Cuspido("Destrocos");
 
         GameObject audio = New("AudioManager");
         AudioManager am = audio.AddComponent<AudioManager>();

@@ -59,7 +59,7 @@ public class UIManager : MonoBehaviour
     public void ShowGameplayUI()
     {
         gameplayCanvas.SetActive(true);
-        // AudioManager only adjusts the music intensity once this is true.
+        // AudioManager adjusts the music intensity only while this is true.
         gameHasStarted = true;
         filaSacrificio.SetActive(true);
         AudioManager.instance.StartGame();
@@ -72,6 +72,7 @@ public class UIManager : MonoBehaviour
 
     public void GameOver()
     {
+        gameHasStarted = false;
         gameplayCanvas.SetActive(false);
         gameOver.SetActive(true);
         int scoreFinal = VulcaoManager.Instance.Score;

@@ -7,6 +7,7 @@ public class VulcaoManager : MonoBehaviour
 {
     public GameObject TriboEsquerdaCuspido;
     public GameObject TriboDireitaCuspido;
+    public GameObject Destrocos;
 
     /// <summary>
     /// FilaSacrificioManager casts 0 and 1 to this enum, so the order of the values matters.
@@ -72,8 +73,8 @@ public class VulcaoManager : MonoBehaviour
     IEnumerator criaDestrocos()
     {
        yield return new WaitForSeconds(1f);
-       
-       
+       // Like the spat copy, the debris appears where the prefab itself is placed.
+       Instantiate(Destrocos);
     }
     IEnumerator recusaSacrificio(Sacrificios sacrificio)
     {

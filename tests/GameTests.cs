@@ -198,6 +198,28 @@ public class GameTests
     }
 
     [Fact]
+    public void TheGameOverMusicSoundsAlone()
+    {
+        LoseWithScore(1);
+        Engine.Run(0.5f);
+        Assert.True(Audio.lowIntensity.mute && Audio.mediumIntensity.mute && Audio.highIntensity.mute);
+        Assert.True(Audio.gameOver.isPlaying);
+    }
+
+    [Fact]
+    public void ARightSacrificeThrowsOutDebrisASecondLater()
+    {
+        Play();
+        Engine.Press(Next);
+        Engine.Run(0.3f);
+        Assert.Equal(0, InTheAir);
+        Engine.Run(0.1f);
+        Assert.Equal(1, InTheAir);
+        Engine.Run(1.5f);
+        Assert.Equal(0, InTheAir);
+    }
+
+    [Fact]
     public void TimeIsCappedAtMaxTimeAndFlooredAtZero()
     {
         Play();
