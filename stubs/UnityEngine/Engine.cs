@@ -115,7 +115,7 @@ namespace UnityEngine
         internal static List<T> Active<T>() => objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToList();
 
         /// <summary>Calls a message on a behaviour by name, public or private; what it throws goes to the log.</summary>
-        internal static bool Call(Behaviour b, string name, params object[] args)
+        internal static void Call(Behaviour b, string name, params object[] args)
         {
             if (!methods.TryGetValue((b.GetType(), name), out MethodInfo m))
             {
@@ -129,7 +129,6 @@ namespace UnityEngine
             {
                 Debug.LogException(e.InnerException);
             }
-            return m != null;
         }
 
         internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body) => Step(new Routine { owner = owner, body = body });

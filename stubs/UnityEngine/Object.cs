@@ -53,7 +53,7 @@ namespace UnityEngine
         public static void Destroy(Object obj) => Engine.destroying.Add(obj);
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { DontRequireReceiver }
 
     public class GameObject : Object
     {
@@ -88,18 +88,7 @@ namespace UnityEngine
 
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            bool received = false;
-            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
-            {
-                received |= Engine.Call(b, methodName);
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.Log("SendMessage " + methodName + " has no receiver!");
-            }
-        }
+        public void SendMessage(string methodName, SendMessageOptions options) => components.OfType<MonoBehaviour>().ToList().ForEach(b => Engine.Call(b, methodName));
 
         internal GameObject Copy(Transform parent, Dictionary<Object, Object> map)
         {
