@@ -175,8 +175,8 @@ namespace UnityEngine
                         now.Add((a, b));
                         if (!touching.Contains((a, b)))
                         {
-                            a.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(m => Call(m, "OnTriggerEnter2D", b));
-                            b.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(m => Call(m, "OnTriggerEnter2D", a));
+                            a.gameObject.Message("OnTriggerEnter2D", b);
+                            b.gameObject.Message("OnTriggerEnter2D", a);
                         }
                     }
                 }

@@ -88,7 +88,10 @@ namespace UnityEngine
 
         public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 
-        public void SendMessage(string methodName, SendMessageOptions options) => components.OfType<MonoBehaviour>().ToList().ForEach(b => Engine.Call(b, methodName));
+        public void SendMessage(string methodName, SendMessageOptions options) => Message(methodName);
+
+        /// <summary>Calls the message on each of the object's scripts.</summary>
+        internal void Message(string methodName, params object[] args) => components.OfType<MonoBehaviour>().ToList().ForEach(b => Engine.Call(b, methodName, args));
 
         internal GameObject Copy(Transform parent, Dictionary<Object, Object> map)
         {
