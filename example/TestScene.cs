@@ -64,7 +64,7 @@ public static class TestScene
         return g;
     }
 
-    /// <summary>One side: nine waypoints from x = 6 to 2 toward the volcano, the jump zone at the last,
+    /// <summary>One side: nine waypoints from x = 6 to 2 toward the volcano, the jump zone over the last two,
     /// the prefab at the start point and the line already waiting at the start, 2, 5 and 8.</summary>
     static GameObject Lado(GameManager gm, VulcaoManager.Sacrificios tribo, float lado)
     {
@@ -73,7 +73,7 @@ public static class TestScene
         {
             New("Waypoint" + i, lado * (6 - 0.5f * i), -2, parent: container).AddComponent<Waypoint>();
         }
-        Box(New("JumpZone", lado * 2, -2, "JumpZone"), 0.4f, 1, true);
+        Box(New("JumpZone", lado * 2, -2, "JumpZone"), 1, 1, true);
         for (int i = 0; i < 4; i++)
         {
             Membro(tribo, i == 0 ? lado * 6.5f : lado * (6 - 0.5f * (3 * i - 1)), 3 * i);

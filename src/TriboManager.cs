@@ -96,6 +96,11 @@ public class TriboManager : MonoBehaviour
     IEnumerator interpolarProximoWaypoint(int step)
     {
         yield return new WaitForSeconds(step * 0.1f);
+        // A member that entered the jump zone walks no further.
+        if (Jumping)
+        {
+            yield break;
+        }
         targetWP = Waypoints[waypointAtual];
         
         waypointAtual++;

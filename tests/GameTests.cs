@@ -116,11 +116,15 @@ public class GameTests
     {
         Play();
         GameObject jumper = GameManager.Instance.ListaEsquerda[3];
+        GameObject next = GameManager.Instance.ListaEsquerda[2];
         Engine.Press(KeyCode.LeftArrow);
-        Engine.Run(0.15f);
+        Engine.Run(0.05f);
         Engine.Press(KeyCode.LeftArrow);
         Assert.True(jumper != null);
         Assert.Equal(2, VulcaoManager.Instance.Score + InTheAir);
+        // The next member entered the jump zone with a step of the first press still pending.
+        Engine.Run(0.3f);
+        Assert.True(next == null);
     }
 
     [Fact]
