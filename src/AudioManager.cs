@@ -113,6 +113,11 @@ public class AudioManager : MonoBehaviour
                 {
                     mediumIntensity.mute = true;
                 }
+
+                if (!highIntensity.mute)
+                {
+                    highIntensity.mute = true;
+                }
             }
             else if (Timer.instance.currentTime >= Timer.instance.maxTime / 4)
             {
